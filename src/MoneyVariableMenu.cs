@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class MoneyVariableMenu : MonoBehaviour {
+
+    public GUIText myMoneyText;
+
+	/// <summary>
+	/// Shows the stored balance once, on menu load. It is not refreshed after a purchase here.
+	/// </summary>
+	void Start () 
+    {
+        int i = PlayerPrefs.GetInt("Money");
+        myMoneyText.guiText.text = i.ToString();
+	}
+}

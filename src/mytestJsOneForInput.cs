@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The class name differs from the file name, and the class does nothing.
+/// </summary>
+public class mytestJsOneForInput : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+    void Update()
+    {
+    }
+}
