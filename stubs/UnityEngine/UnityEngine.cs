@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public struct Vector3
     {
-        public float x, y, z;
+        public float x, y;
     }
 
     public struct Vector2
