@@ -65,16 +65,17 @@ public static class Host
     public static string Step(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var command = words.FirstOrDefault();
         Input.touches = new Touch[0];
-        if (words.FirstOrDefault() == "tap")
+        if (command == "tap")
             Input.touches = Enumerable.Range(0, words.Length / 2).Select(i => new Touch
             {
                 position = new Vector2(Number(words[2 * i + 1]), Number(words[2 * i + 2])),
                 phase = TouchPhase.Began
             }).ToArray();
-        else if (words.FirstOrDefault() == "coin")
+        else if (command == "coin")
             Scene.FirstOrDefault(o => o.activeInHierarchy && o.GetComponent<MoneyScript>() != null)?.SendMessage("OnTriggerEnter", new Collider());
-        else if (words.FirstOrDefault() == "wait")
+        else if (command == "wait")
             Time.time += Number(words[1]);
         return Frame();
     }
