@@ -9,7 +9,6 @@ public class MoneyVariableMenu : MonoBehaviour {
 	/// </summary>
 	void Start () 
     {
-        int i = PlayerPrefs.GetInt("Money");
-        myMoneyText.guiText.text = i.ToString();
+        myMoneyText.guiText.text = PlayerPrefs.GetInt("Money").ToString();
 	}
 }
