@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The class name differs from the file name, and the class does nothing.
+/// The class does nothing.
 /// </summary>
 public class mytestJsOneForInput : MonoBehaviour {
 
